@@ -1,5 +1,5 @@
 using System.Threading.Tasks;
-using Sytazo.QOS.Live.Models;
+using Sytazo.QOS.Live.Es;
 
 namespace Sytazo.QOS.Live.Interfaces;
 

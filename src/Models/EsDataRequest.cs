@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Text;
 using Sytazo.Net.Http;
+using Sytazo.QOS.Live.Es;
 using Newtonsoft.Json;
 
 namespace Sytazo.QOS.Live.Models;
