@@ -92,9 +92,9 @@ namespace Sytazo.QOS.Live.Es
                 _isCacheReporting = true;
             }
             
+            var esData = new List<EsData>();
             try
             {
-                var esData = new List<EsData>();
                 // Drains the whole queue into one batch; an empty queue still posts an empty list.
                 while (_esDataCache.Count > 0 && _esDataCache.TryDequeue(out var data))
                 {
@@ -102,9 +102,9 @@ namespace Sytazo.QOS.Live.Es
                 }
 
                 var response = await _webService.PostAsync<EsDataResponse>(new EsDataRequest(esData));
-                // A failed response puts the batch back at the tail, behind any records queued
-                // during the send.
-                if (!response.Success)
+                // A failed response or a nonzero code puts the batch back at the tail, behind any
+                // records queued during the send.
+                if (!response.Success || !response.IsSuccess)
                 {
                     foreach (var data in esData)
                     {
@@ -116,6 +116,12 @@ namespace Sytazo.QOS.Live.Es
             }
             catch (Exception ex)
             {
+                // A failed post puts the batch back too.
+                foreach (var data in esData)
+                {
+                    _esDataCache.Enqueue(data);
+                }
+
                 var hint = $"Report Cache Data Error;[EsDataReportRequest]\n" +
                            $"Message:{ex}";
                 _logger?.Error(hint);

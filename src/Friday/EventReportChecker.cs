@@ -31,7 +31,7 @@ namespace Sytazo.QOS.Live.Friday
                 }
             
                 //只允许包含小写字母，下划线和数字
-                if (Regex.IsMatch(propertyName, "^[a-z][_a-z0-9]+_[_a-z0-9]+[a-z0-9]$") == false)
+                if (Regex.IsMatch(propertyName, "^[a-z][_a-z0-9]+_[_a-z0-9]*[a-z0-9]$") == false)
                 {
                     // For example "user_id" passes, while "userid" (no underscore) and "a_b" (too
                     // short for the pattern) fail.

@@ -37,7 +37,7 @@ internal class EventReportChecker
             // Needs an underscore between a leading lowercase letter and a trailing letter or
             // digit, with at least two characters before the last underscore; "ab_c" passes, "a_b"
             // and "abc" fail.
-            if (!Regex.IsMatch(perperty, "^[a-z][_a-z0-9]+_[_a-z0-9]+[a-z0-9]$"))
+            if (!Regex.IsMatch(perperty, "^[a-z][_a-z0-9]+_[_a-z0-9]*[a-z0-9]$"))
             {
                 Throw($"{perperty} 属性名必须只由小写字母，下划线，数字构成，且至少有两个单词。英文名和中文含义必须严格对应。");
                 return false;

@@ -75,4 +75,18 @@ public class EsCollectionTests : IDisposable
         Assert.Equal(new[] { 400, 400 }, _server.Requests.Select(request => request.StatusCode));
         Assert.All(Batches(), batch => Assert.Equal("join", (string)Assert.Single(batch)["data"]["event"]));
     }
+
+    [Fact]
+    public async Task BatchIsKeptWhenThePostFails()
+    {
+        var port = new Uri(_server.Host).Port;
+        _server.Dispose();
+        var collection = CreateCollection();
+        await collection.ReportFlowAsync(new EsFlowData { Event = "join" });
+
+        using var server = new Server(port, "data-id");
+        server.Start();
+        await collection.ReportCacheAsync();
+        Assert.Equal("join", (string)Assert.Single(JArray.Parse(Assert.Single(server.Requests).Body))["data"]["event"]);
+    }
 }
