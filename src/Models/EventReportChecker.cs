@@ -18,28 +18,28 @@ internal class EventReportChecker
     public static bool CheckIsAnyInvalidPropertyName(IDictionary<string, object> properties)
     {
         // Stops at the first bad name, so only one violation is reported per call.
-        foreach (var perperty in properties.Keys)
+        foreach (var propertyName in properties.Keys)
         {
             // Null, empty or whitespace-only names are rejected first.
-            if (string.IsNullOrWhiteSpace(perperty))
+            if (string.IsNullOrWhiteSpace(propertyName))
             {
                 Throw("属性名不可以为空");
                 return false;
             }
 
             // Catches names like " a_b" that only differ from a valid name by surrounding spaces.
-            if (perperty.Trim().Length != perperty.Length)
+            if (propertyName.Trim().Length != propertyName.Length)
             {
-                Throw($"{perperty} 属性名前后不能有空格");
+                Throw($"{propertyName} 属性名前后不能有空格");
                 return false;
             }
 
             // Needs an underscore between a leading lowercase letter and a trailing letter or
             // digit, with at least two characters before the last underscore; "ab_c" passes, "a_b"
             // and "abc" fail.
-            if (!Regex.IsMatch(perperty, "^[a-z][_a-z0-9]+_[_a-z0-9]*[a-z0-9]$"))
+            if (!Regex.IsMatch(propertyName, "^[a-z][_a-z0-9]+_[_a-z0-9]*[a-z0-9]$"))
             {
-                Throw($"{perperty} 属性名必须只由小写字母，下划线，数字构成，且至少有两个单词。英文名和中文含义必须严格对应。");
+                Throw($"{propertyName} 属性名必须只由小写字母，下划线，数字构成，且至少有两个单词。英文名和中文含义必须严格对应。");
                 return false;
             }
         }
