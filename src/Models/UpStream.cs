@@ -1,5 +1,4 @@
 using System.Text.Json.Serialization;
-using Sytazo.QOS.Live.Models;
 using Newtonsoft.Json;
 
 namespace Sytazo.QOS.Live.Models;
